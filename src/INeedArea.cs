@@ -1,0 +1,7 @@
+/// <summary>
+/// An area that asks for amounts of feature types.
+/// </summary>
+public interface INeedArea
+{
+    Need[] GetNeeds();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Something the player can eat.
+/// </summary>
+public interface IPickupable
+{
+    void Pickup();
+}

@@ -1,0 +1,8 @@
+public interface ITask
+{
+    void StartTask();
+
+    void UpdateTask();
+
+    bool IsComplete();
+}
