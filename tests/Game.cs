@@ -16,7 +16,7 @@ public static class Game
 
     public static string Run(string command) => Example.Execute(command);
 
-    public static void Frame() => Example.Execute("wait 0.02");
+    public static string Frame() => Example.Execute("wait 0.02");
 
     public static GameObject Find(string name) => Engine.Objects.First(o => o.name == name);
 

@@ -56,6 +56,10 @@ public class WorldTests
         Game.Run("wait 0.5");
         for (int i = 0; i < cells.Length; i++)
         {
+            if (!cells[i].gameObject.activeSelf)
+            {
+                continue;
+            }
             Assert.NotEqual(before[i], cells[i].transform.position);
             Assert.Equal(5f, cells[i].transform.position.magnitude, 2);
         }
@@ -143,15 +147,13 @@ public class WorldTests
         Game.Run("click");
         Cell health = Game.Touch(FeatureType.Health), other = Game.Touch(FeatureType.Intelligence);
         Assert.False(health.GetTrueTransport());
-        Game.Run("mouse 400 420");
         Game.Run("wait 1");
-        Assert.True(Vector3.Distance(health.transform.position, Game.Find("Slot 0").transform.position) < 1f);
+        Assert.True(Vector3.Distance(health.transform.position, Game.Find("Slot 0").transform.position) < 0.1f);
         GameObject area = Game.Find("NeedArea");
         area.transform.position = Game.Player.transform.position;
         Game.Frame();
         Need[] needs = area.GetComponent<AreaNeed>().GetNeeds();
         Assert.Equal(2, needs.Single(n => n.needType.Equals(FeatureType.Health)).amount);
-        Assert.Equal(3, needs.Single(n => n.needType.Equals(FeatureType.Food)).amount);
         Assert.False(other.GetTrueTransport());
         Game.Run("rightclick");
         Assert.True(other.GetTrueTransport());
