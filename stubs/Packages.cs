@@ -114,32 +114,26 @@ namespace UnityEngine.Video
     }
 
     /// <summary>
-    /// Plays its clip from Awake on, one frame step at a time, and raises loopPointReached at its end.
+    /// Plays its clip from the start, one frame step at a time, and raises loopPointReached at its end.
     /// </summary>
     public class VideoPlayer : Behaviour
     {
         public delegate void EventHandler(VideoPlayer source);
 
         public VideoClip clip;
-        public bool isLooping;
-        public double time;
-        public bool isPlaying { get; private set; }
+        private double _time;
 
         public event EventHandler loopPointReached;
 
-        private void Awake() => isPlaying = clip;
-
         private void Update()
         {
-            if (!isPlaying)
+            if (!clip || _time >= clip.length)
             {
                 return;
             }
-            time += Time.deltaTime;
-            if (time >= clip.length)
+            _time += Time.deltaTime;
+            if (_time >= clip.length)
             {
-                time = isLooping ? time - clip.length : clip.length;
-                isPlaying = isLooping;
                 loopPointReached?.Invoke(this);
             }
         }
@@ -160,11 +154,8 @@ namespace UnityEngine.InputSystem
 
         public InputAction(string name = null, InputActionType type = default, string binding = null)
         {
-            this.name = name;
             _control = binding?.Substring(binding.IndexOf('/') + 1);
         }
-
-        public string name { get; }
 
         public void Enable() => _enabled = true;
 
