@@ -86,7 +86,7 @@ namespace UnityEngine
             Vector3 axis = Cross(current, target);
             if (axis.sqrMagnitude < 1e-12f)
             {
-                axis = Cross(current, Math.Abs(current.x) < 0.9f * from ? right : up);
+                axis = Perpendicular(current / from);
             }
             return Quaternion.AngleAxis(maxRadiansDelta * Mathf.Rad2Deg, axis) * (current / from) * length;
         }
@@ -113,6 +113,11 @@ namespace UnityEngine
             }
             return result;
         }
+
+        /// <summary>
+        /// An axis at right angles to a unit vector, for turning it when there is no other direction.
+        /// </summary>
+        internal static Vector3 Perpendicular(Vector3 unit) => Cross(unit, Math.Abs(unit.x) < 0.9f ? right : up);
 
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
 
@@ -170,7 +175,7 @@ namespace UnityEngine
             float angle = MathF.Atan2(axis.magnitude, Vector3.Dot(a, b)) * Mathf.Rad2Deg;
             if (axis.sqrMagnitude < 1e-12f && Vector3.Dot(a, b) < 0)
             {
-                axis = Vector3.Cross(a, Math.Abs(a.x) < 0.9f ? Vector3.right : Vector3.up);
+                axis = Vector3.Perpendicular(a);
             }
             return AngleAxis(angle, axis);
         }

@@ -60,7 +60,7 @@ namespace UnityEngine
         public static RaycastHit[] RaycastAll(Ray ray)
         {
             var hits = new List<RaycastHit>();
-            foreach (var sphere in Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<SphereCollider>()))
+            foreach (var sphere in Engine.Live().OfType<SphereCollider>())
             {
                 Vector3 toOrigin = ray.origin - sphere.transform.position;
                 float b = Vector3.Dot(toOrigin, ray.direction);
