@@ -28,6 +28,12 @@ public class InputPlayer : GameEntity
         _camera = Camera.main;
     }
 
+    private protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        _inputAction?.Dispose();
+    }
+
     private void Update()
     {
         if(_isPaused)

@@ -1,10 +1,11 @@
+using System;
 using UnityEngine.InputSystem;
 
 /// <summary>
 /// The project's input actions: the UI map's pointer position, left click and right click on the
 /// mouse.
 /// </summary>
-public class InputSystem_Actions
+public class InputSystem_Actions : IDisposable
 {
     public UIActions UI { get; } = new UIActions();
 
@@ -13,6 +14,13 @@ public class InputSystem_Actions
         UI.Point.Enable();
         UI.Click.Enable();
         UI.RightClick.Enable();
+    }
+
+    public void Dispose()
+    {
+        UI.Point.Disable();
+        UI.Click.Disable();
+        UI.RightClick.Disable();
     }
 
     public class UIActions

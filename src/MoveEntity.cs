@@ -119,7 +119,7 @@ public class MoveEntity : GameEntity
     /// </summary>
     private float GetDiffDistance(float scale) {
         if (scale < 1) {
-            return Mathf.Lerp(1.4f, 1f, (scale - 0.5f) / 0.9f);
+            return Mathf.Lerp(1.4f, 1f, (scale - 0.5f) / 0.5f);
         }
 
         return Mathf.Lerp(1f, 0.5f, scale - 1f);

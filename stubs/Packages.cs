@@ -158,6 +158,7 @@ namespace UnityEngine.InputSystem
         }
 
         public void Enable() => _enabled = true;
+        public void Disable() => _enabled = false;
 
         public TValue ReadValue<TValue>() where TValue : struct =>
             _enabled && _control == "position" ? (TValue)(object)Mouse.current.position : default;
