@@ -252,7 +252,7 @@ public class MoveEntity : GameEntity
         // Re-flattening is needed because the surface normal changes as the creature moves.
         _tangentDirection = Vector3.ProjectOnPlane(_tangentDirection, normalized);
         _currentDirection = Vector3.RotateTowards(_currentDirection, _tangentDirection,
-            150 * Mathf.Deg2Rad * Time.fixedDeltaTime, _speedTurn * Time.fixedDeltaTime);
+            _speedTurn * Mathf.Deg2Rad * Time.fixedDeltaTime, _speedTurn * Time.fixedDeltaTime);
         _currentDirection = Vector3.ProjectOnPlane(_currentDirection, normalized);
 
         // The side-to-side wiggle only runs once the heading has matched the target for
