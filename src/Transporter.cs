@@ -52,13 +52,13 @@ public class Transporter : GameEntity, ISkill
                     // Есть ли такие компоненты в трансопртировщике
                     if (_transportableToSlot.Any(key => key.Key.GetTypeNeed().GetType() == need.needType.GetType() && key.Key.GetTypeNeed().Equals(need.needType))) {
                         // выбераем первый такой компонент
-                        var transpotable = _transportableToSlot.First(key => key.Key.GetTypeNeed().GetType() == need.needType.GetType() && key.Key.GetTypeNeed().Equals(need.needType)).Key;
-                        if (transpotable != null) {
+                        var transportable = _transportableToSlot.First(key => key.Key.GetTypeNeed().GetType() == need.needType.GetType() && key.Key.GetTypeNeed().Equals(need.needType)).Key;
+                        if (transportable != null) {
                             // очищаем слот и тд
-                            _transportableToSlot[transpotable].Clear();
-                            transpotable.EndTransport(other.transform);
+                            _transportableToSlot[transportable].Clear();
+                            transportable.EndTransport(other.transform);
                             need.amount--;
-                            _transportableToSlot.Remove(transpotable);
+                            _transportableToSlot.Remove(transportable);
                         }
                     }
                 }
