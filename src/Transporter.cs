@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
@@ -19,7 +20,7 @@ public class Transporter : GameEntity, ISkill
     /// <summary>
     /// Maps each carried item to the slot that holds it.
     /// </summary>
-    private System.Collections.Generic.Dictionary<ITransportable, TransportSlot> _transportableToSlot = new System.Collections.Generic.Dictionary<ITransportable, TransportSlot>();
+    private Dictionary<ITransportable, TransportSlot> _transportableToSlot = new Dictionary<ITransportable, TransportSlot>();
 
     public bool isEnabled {
         get { return _isEnable; }
